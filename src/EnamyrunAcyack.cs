@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Charging enemy: each contact with a player body part takes 100 HP and knocks the body loose on a
+/// kill.
+/// </summary>
+public class EnamyrunAcyack : MonoBehaviour
+{
+	public GameObject instanceefct;
+
+	private float focere = 5000f;
+
+	private float focereposition = 1f;
+
+	private int hitVal = 100;
+
+	private void Start()
+	{
+	}
+
+	private void OnCollisionEnter2D(Collision2D coll)
+	{
+		if (!(coll.gameObject.tag == "playerbody"))
+		{
+			return;
+		}
+		if ((bool)coll.transform.root.gameObject.GetComponent<Controil>())
+		{
+			coll.transform.root.gameObject.GetComponent<Controil>().checkdie -= hitVal;
+			if (coll.transform.root.gameObject.GetComponent<Controil>().checkdie <= 0)
+			{
+				// The slider moves by the remaining HP, which is zero or negative here.
+				Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(Controil.instance.checkdie));
+				coll.transform.root.gameObject.GetComponent<Controil>().OnDie();
+				coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(0f - focere, focere), Random.Range(0f - focere, focere)), new Vector2(Random.Range(0f - focereposition, focereposition), Random.Range(0f - focereposition, focereposition)));
+			}
+		}
+		// The item and hit effect trigger on any contact with a player body, fatal or not.
+		Manageritem.instance.CheckHp(base.transform.position);
+		GameObject gameObject = Object.Instantiate(instanceefct, base.transform.position, Quaternion.identity);
+		Object.Destroy(gameObject, 1f);
+	}
+}
