@@ -48,7 +48,7 @@ public class ArrowCtrl : MonoBehaviour
         _hitVal = hitVal;
     }
 
-    public void CompleteCollision(bool IsStatic = false)
+    public void CompleteCollision(bool success = false)
     {
         // A repeat call returns here, so the first hit's velocity and kinematic setting are kept.
         if (this._isCollision)
@@ -61,13 +61,13 @@ public class ArrowCtrl : MonoBehaviour
         {
             this.Rigidbody2D.velocity = Vector2.zero;
             // True makes the body kinematic, so it stays where it hit instead of falling.
-            this.Rigidbody2D.isKinematic = IsStatic;
+            this.Rigidbody2D.isKinematic = success;
         }
     }
 
-    public void SetEffectState(bool flag)
+    public void SetEffectState(bool state)
     {
-        this.EffectList.ForEach(m => m.SetActive(flag));
+        this.EffectList.ForEach(m => m.SetActive(state));
     }
 
     public void Shot(Vector2 vecSpeed)

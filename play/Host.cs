@@ -1,0 +1,63 @@
+// The host's part, as Unity would do it: runs the loaded scene's frames and turns typed commands
+// into the button clicks and mouse input a player would give, then tells what the screen shows.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Host
+{
+    /// <summary>Runs one command: play, howplay, sound, replay, down X Y, move X Y, up, wait S.</summary>
+    public static void Run(string command)
+    {
+        string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
+        switch (words[0])
+        {
+            case "play": Uimanager.instance.OnPlay(); break;
+            case "howplay": Uimanager.instance.OpPlayOnHowPlay(); break;
+            case "sound": Uimanager.instance.SetSound(); break;
+            case "replay": Uimanager.instance.Replay(); break;
+            case "down": Input.Press(new Vector3(Number(1), Number(2), 0)); break;
+            case "move": Input.mousePosition = new Vector3(Number(1), Number(2), 0); break;
+            case "up": Input.Release(); break;
+            case "wait": Engine.Run(Number(1)); return;
+            default: Console.WriteLine("unknown command: " + words[0]); return;
+        }
+        Engine.Frame();
+    }
+
+    /// <summary>Screen pixel of a world point, the inverse of Camera.ScreenToWorldPoint.</summary>
+    public static Vector2 ToScreen(Vector3 world)
+    {
+        Camera camera = Camera.main;
+        float pixelsPerUnit = Screen.height / (2 * camera.orthographicSize);
+        Vector3 offset = world - camera.transform.position;
+        return new Vector2(Screen.width / 2f + offset.x * pixelsPerUnit, Screen.height / 2f + offset.y * pixelsPerUnit);
+    }
+
+    /// <summary>One line of what the screen shows.</summary>
+    public static string Status()
+    {
+        Uimanager ui = Uimanager.instance;
+        var enemies = GameObject.FindGameObjectsWithTag("destroid")
+            .Where(o => o.GetComponent<EnamyShoot>() ? !o.GetComponent<EnamyShoot>().isdie : o.GetComponent<Enmayrun>())
+            .Select(o => { Vector2 p = ToScreen(o.transform.position + new Vector3(0, 1, 0)); return $"({p.x:F0},{p.y:F0})"; });
+        string line = $"score {Uimanager.score} | hp {ui.sliderHp.value:F0} | enemies {string.Join(" ", enemies)} | sound {(PlayerPrefs.GetInt("Sound") == 1 ? "on" : "off")}"
+            + $" | tutorial {(ui.GetComponent<Animator>().GetBool("hpl") ? "shown" : "no")}";
+        if (ui.PaneLost.activeSelf) line += $" | lost \"{ui.txtDelayScore.text}\" \"{ui.txtMaxScore.text}\"";
+        return line;
+    }
+
+    public static void Main()
+    {
+        Scene.Load();
+        string command;
+        while ((command = Console.ReadLine()) != null)
+        {
+            Run(command);
+            Console.WriteLine(Status());
+        }
+    }
+}

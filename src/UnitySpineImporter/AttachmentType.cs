@@ -1,0 +1,8 @@
+namespace UnitySpineImporter {
+	/// <summary>
+	/// The kind of an attachment.
+	/// </summary>
+	public enum AttachmentType {
+		REGION
+	}
+}
