@@ -53,6 +53,8 @@ public static class Host
     public static void Main()
     {
         Scene.Load();
+        Engine.Frame();
+        Console.WriteLine(Status());
         string command;
         while ((command = Console.ReadLine()) != null)
         {

@@ -46,13 +46,15 @@ public class AchyCollision : MonoBehaviour {
                     return;
                 }
                 SoundManager.Instance.GetSoundHit();
-                // A head ("H") hit subtracts 100 and then falls through to line 161 for 50 more,
-                // so it costs 150 in total.
+                // A head ("H") hit costs double, 100; any other part 50.
                 if (coll.gameObject.name == "H")
                 {
                     enamyci.checkdie-=hitVal*2;
                 }
-                enamyci.checkdie -= hitVal;
+                else
+                {
+                    enamyci.checkdie -= hitVal;
+                }
                 if (coll.transform.root && enamyci && enamyci.checkdie <= 0)
                 {
                     enamyci.OnDie();

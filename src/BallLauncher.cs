@@ -46,9 +46,8 @@ public class BallLauncher : MonoBehaviour {
     LaunchData CalculateLaunchData()
     {
         float displacementY = target.y-0.5f - ball.position.y;
-        // The horizontal part carries the raw y difference as well, so the vertical part of
-        // velocityXZ is added on top of the vertical launch speed.
-        Vector3 displacementXZ = new Vector3(target.x - ball.position.x, target.y - ball.position.y);
+        // The horizontal part only: the vertical launch speed comes from h alone.
+        Vector3 displacementXZ = new Vector3(target.x - ball.position.x, 0);
 
         // The flight time is rise time plus fall time. With h = 2, gravity = -18 and displacementY
         // = -1, that is sqrt(4/18) + sqrt(6/18), about 0.47 + 0.58 = 1.05 s. This becomes NaN if

@@ -161,9 +161,8 @@ public class Controil : MonoBehaviour
             if (arrchy)
             {
                 arrchy.transform.SetParent(null);
-                // AddComponent is called unconditionally here; the inner branch runs only if that
-                // call returns null.
-                if (!arrchy.AddComponent<Rigidbody2D>())
+                // The loaded arrow gets a Rigidbody2D only if it has none.
+                if (!arrchy.GetComponent<Rigidbody2D>())
                 {
                     arrchy.AddComponent<Rigidbody2D>();
                 }
