@@ -16,7 +16,6 @@ public static class Scene
     static void Build()
     {
         Physics2D.gravity = new Vector2(0, -18);
-        Time.timeScale = 1;
 
         GameObject camera = Obj("Main Camera", null, 4, 2.5f, "MainCamera");
         camera.transform.localPosition = new Vector3(4, 2.5f, -10);

@@ -38,9 +38,7 @@ public class CombatTests : GameTest
     [Fact]
     public void EnemiesTakeFreeSpawnPointsAimAndFireArcsNearThePlayer()
     {
-        StartPlaying();
-        RunUntil(() => Enemies().Length > 0);
-        EnamyShoot enemy = Enemies()[0];
+        EnamyShoot enemy = FirstEnemy();
         Run("wait 2.5");
         Assert.True(enemy.GetShot);
         Assert.NotEqual(0, enemy.parent.transform.localEulerAngles.z);
@@ -84,9 +82,7 @@ public class CombatTests : GameTest
     [Fact]
     public void AimedShotsKillAnEnemyWhichScoresFallsApartAndFreesItsSpawnPoint()
     {
-        StartPlaying();
-        RunUntil(() => Enemies().Length > 0);
-        EnamyShoot enemy = Enemies()[0];
+        EnamyShoot enemy = FirstEnemy();
         Transform body = enemy.transform.Find("Body");
         AimAndShoot(body.position);
         Assert.Equal(50, enemy.checkdie);
@@ -108,9 +104,7 @@ public class CombatTests : GameTest
     [Fact]
     public void HeadCountsDoubleSameSidePassesAndTheDeadTakeNoHits()
     {
-        StartPlaying();
-        RunUntil(() => Enemies().Length > 0);
-        EnamyShoot enemy = Enemies()[0];
+        EnamyShoot enemy = FirstEnemy();
         ArrowCtrl own = Fire(enemy.transform.Find("Body").position, RoleType.Enemy);
         Assert.False(own.IsCollision);
         Assert.Equal(100, enemy.checkdie);

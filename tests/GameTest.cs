@@ -47,6 +47,18 @@ public abstract class GameTest
         Run("down 640 360", $"move {640 - direction.x * 500} {360 - direction.y * 500}", "up", "wait 0.6");
     }
 
+    /// <summary>Starts play and waits for the first enemy archer.</summary>
+    protected static EnamyShoot FirstEnemy()
+    {
+        StartPlaying();
+        RunUntil(() => Enemies().Length > 0);
+        return Enemies()[0];
+    }
+
+    /// <summary>How often the sources of one SoundManager group have played, all together.</summary>
+    protected static int Plays(string group) =>
+        SoundManager.Instance.transform.Find(group).Cast<Transform>().Sum(t => t.GetComponent<AudioSource>().playCount);
+
     protected static EnamyShoot[] Enemies() =>
         GameObject.FindGameObjectsWithTag("destroid").Select(o => o.GetComponent<EnamyShoot>()).Where(e => e).ToArray();
 }

@@ -6,8 +6,6 @@ public class ItemTests : GameTest
 {
     static GameObject Hp => Manageritem.instance.Hp;
 
-    static int Plays(string group) => SoundManager.Instance.transform.Find(group).Cast<Transform>().Sum(t => t.GetComponent<AudioSource>().playCount);
-
     [Fact]
     public void AfterAHurtTheHpPropFliesByEveryTenSecondsAndAShotHealsFifty()
     {
@@ -92,9 +90,7 @@ public class ItemTests : GameTest
     [Fact]
     public void BowstringFollowsItsThreeTargets()
     {
-        StartPlaying();
-        RunUntil(() => Enemies().Length > 0);
-        EnamyShoot enemy = Enemies()[0];
+        EnamyShoot enemy = FirstEnemy();
         Run("wait 2.5");
         Canhcung line = enemy.showarchy.GetComponent<Canhcung>();
         Assert.Equal(new[] { line.tagetdich.transform.position, line.taget.transform.position, line.taget2.transform.position }, line.lineRenderer.points);

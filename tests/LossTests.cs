@@ -6,8 +6,6 @@ public class LossTests : GameTest
 {
     static Vector3 Part(string name) => Controil.instance.AllBody.Single(o => o.name == name).transform.position;
 
-    static int ScoreSounds() => SoundManager.Instance.transform.Find("score").Cast<Transform>().Sum(t => t.GetComponent<AudioSource>().playCount);
-
     [Fact]
     public void HurtMovesTheSliderAndDeathOpensTheLostPanelWithANewBest()
     {
@@ -68,13 +66,13 @@ public class LossTests : GameTest
         Assert.Equal("14 kill", Uimanager.instance.txtDelayScore.text);
         Run("wait 1");
         Assert.Equal("40 kill", Uimanager.instance.txtDelayScore.text);
-        Assert.Equal(15, ScoreSounds());
+        Assert.Equal(15, Plays("score"));
         Run("replay");
         Uimanager.score = 3;
         Controil.instance.OnDie();
         Run("wait 3.5");
         Assert.Equal("3 kill", Uimanager.instance.txtDelayScore.text);
-        Assert.Equal(18, ScoreSounds());
+        Assert.Equal(18, Plays("score"));
     }
 
     [Fact]

@@ -30,22 +30,19 @@ public class OldArrowTests : GameTest
         return arrow;
     }
 
-    static GameObject Wall(Vector3 at)
+    /// <summary>A wall ("tuong") stops the arrow, which loses its Rigidbody2D, with the wall sound.</summary>
+    static GameObject StopsAtAWall(System.Func<Vector3, GameObject> shoot)
     {
         var wall = new GameObject("Wall") { tag = "tuong" };
-        wall.transform.position = at;
+        wall.transform.position = new Vector3(0, -2, 0);
         wall.AddComponent<BoxCollider2D>();
-        return wall;
+        GameObject arrow = shoot(wall.transform.position);
+        Assert.Null(arrow.GetComponent<Rigidbody2D>());
+        Assert.Equal(1, SoundManager.Instance.transform.Find("wall").GetChild(0).GetComponent<AudioSource>().playCount);
+        return arrow;
     }
 
     static Vector3 Part(EnamyShoot enemy, string name) => enemy.transform.Find(name).position;
-
-    static EnamyShoot FirstEnemy()
-    {
-        StartPlaying();
-        RunUntil(() => Enemies().Length > 0);
-        return Enemies()[0];
-    }
 
     [Fact]
     public void ArrowFacesItsFlight()
@@ -94,10 +91,7 @@ public class OldArrowTests : GameTest
         GameObject arrow = PlayerArrow(ch.transform.position);
         Assert.Equal(Vector2.zero, arrow.GetComponent<Rigidbody2D>().velocity);
         Assert.False(arrow.GetComponent<Arrow>().inshot);
-        Wall(new Vector3(0, -2, 0));
-        GameObject second = PlayerArrow(new Vector3(0, -2, 0));
-        Assert.Null(second.GetComponent<Rigidbody2D>());
-        Assert.Equal(1, SoundManager.Instance.transform.Find("wall").GetChild(0).GetComponent<AudioSource>().playCount);
+        GameObject second = StopsAtAWall(PlayerArrow);
         Run("wait 3");
         Assert.True(arrow == null && second == null);
     }
@@ -168,10 +162,7 @@ public class OldArrowTests : GameTest
         GameObject arrow = EnemyArrow(muiten.transform.position);
         Assert.Equal(Vector2.zero, arrow.GetComponent<Rigidbody2D>().velocity);
         Assert.False(arrow.GetComponent<BallLauncher>().enabled);
-        Wall(new Vector3(0, -2, 0));
-        GameObject second = EnemyArrow(new Vector3(0, -2, 0));
-        Assert.Null(second.GetComponent<Rigidbody2D>());
-        Assert.Equal(1, SoundManager.Instance.transform.Find("wall").GetChild(0).GetComponent<AudioSource>().playCount);
+        StopsAtAWall(EnemyArrow);
     }
 
     [Fact]

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -24,11 +23,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Copy(original, null);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = Engine.Copy(original, t => { t.position = position; t.rotation = rotation; });
-            return copy;
-        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            Engine.Copy(original, t => { t.position = position; t.rotation = rotation; });
 
         /// <summary>Destroys the object at the end of the frame, or t seconds from now.</summary>
         public static void Destroy(Object obj, float t = 0)
