@@ -71,6 +71,21 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void EveryArcherKilledByAShotIsRemovedEvenWhenItsPartsGoWithItsRoot()
+    {
+        StartPlaying();
+        var killed = new System.Collections.Generic.List<EnamyShoot>();
+        for (int kill = 0; kill < 12; kill++)
+        {
+            RunUntil(() => Enemies().Any(e => !e.isdie));
+            killed.Add(Enemies().First(e => !e.isdie));
+            Fire(killed[kill].transform.Find("H").position);
+        }
+        Run("wait 14");
+        Assert.All(killed, e => Assert.True(e == null));
+    }
+
+    [Fact]
     public void SpawnIntervalNeverFallsUnderOneSecond()
     {
         StartPlaying();

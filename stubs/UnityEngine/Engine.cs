@@ -77,7 +77,7 @@ namespace UnityEngine
                 else if (c.frame < frameCount && c.at <= Time.time) Step(c);
             }
             Object due;
-            while ((due = pendingDestroys.FirstOrDefault(o => o.destroyAt <= Time.time)) != null)
+            while (!ReferenceEquals(due = pendingDestroys.FirstOrDefault(o => o.destroyAt <= Time.time), null))
             {
                 pendingDestroys.RemoveAll(o => ReferenceEquals(o, due));
                 DestroyNow(due);
