@@ -41,13 +41,14 @@ public static class Host
     public static string Status()
     {
         Uimanager ui = Uimanager.instance;
+        string At(Vector3 world) { Vector2 p = ToScreen(world); return $"({p.x:F0},{p.y:F0})"; }
         var enemies = GameObject.FindGameObjectsWithTag("destroid")
             .Where(o => o.GetComponent<EnamyShoot>() ? !o.GetComponent<EnamyShoot>().isdie : o.GetComponent<Enmayrun>())
-            .Select(o => { Vector2 p = ToScreen(o.transform.position + new Vector3(0, 1, 0)); return $"({p.x:F0},{p.y:F0})"; });
+            .Select(o => At(o.transform.position + new Vector3(0, 1, 0)));
         string line = $"score {Uimanager.score} | hp {ui.sliderHp.value:F0} | enemies {string.Join(" ", enemies)} | sound {(PlayerPrefs.GetInt("Sound") == 1 ? "on" : "off")}"
             + $" | tutorial {(ui.GetComponent<Animator>().GetBool("hpl") ? "shown" : "no")}";
         var items = new[] { "hp", "dieall" }.SelectMany(tag => GameObject.FindGameObjectsWithTag(tag)
-            .Select(o => { Vector2 p = ToScreen(o.transform.position); return $" {tag} ({p.x:F0},{p.y:F0})"; })).ToList();
+            .Select(o => $" {tag} {At(o.transform.position)}")).ToList();
         if (items.Count > 0) line += " | items" + string.Concat(items);
         if (ui.PaneLost.activeSelf) line += $" | lost \"{ui.txtDelayScore.text}\" \"{ui.txtMaxScore.text}\"";
         return line;
