@@ -12,6 +12,12 @@ public static class Host
     {
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
+        int length = words[0] switch { "down" or "move" => 3, "wait" => 2, _ => 1 };
+        if (words.Length < length || !words.Skip(1).Take(length - 1).All(w => float.TryParse(w, CultureInfo.InvariantCulture, out _)))
+        {
+            Console.WriteLine("bad number in: " + command);
+            return;
+        }
         float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
         switch (words[0])
         {

@@ -45,6 +45,13 @@ public class StartTests : GameTest
         Assert.True(Camera.main.GetComponent<AudioListener>().enabled);
     }
 
+    [Fact]
+    public void ACommandWithAMissingOrWrongNumberIsRefusedAndTheGameGoesOn()
+    {
+        Run("down 1", "wait abc", "play", "wait 0.4");
+        Assert.True(Uimanager.instance.isPlay);
+    }
+
     static string RunProgram(string input)
     {
         var start = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Play.dll"))
