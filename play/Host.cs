@@ -13,22 +13,22 @@ public static class Host
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
         int length = words[0] switch { "down" or "move" => 3, "wait" => 2, _ => 1 };
-        if (words.Length < length || !words.Skip(1).Take(length - 1).All(w => float.TryParse(w, CultureInfo.InvariantCulture, out _)))
+        var numbers = new float[length];
+        if (words.Length < length || !Enumerable.Range(1, length - 1).All(i => float.TryParse(words[i], CultureInfo.InvariantCulture, out numbers[i])))
         {
             Console.WriteLine("bad number in: " + command);
             return;
         }
-        float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
         switch (words[0])
         {
             case "play": Uimanager.instance.OnPlay(); break;
             case "howplay": Uimanager.instance.OpPlayOnHowPlay(); break;
             case "sound": Uimanager.instance.SetSound(); break;
             case "replay": Uimanager.instance.Replay(); break;
-            case "down": Input.Press(new Vector3(Number(1), Number(2), 0)); break;
-            case "move": Input.mousePosition = new Vector3(Number(1), Number(2), 0); break;
+            case "down": Input.Press(new Vector3(numbers[1], numbers[2], 0)); break;
+            case "move": Input.mousePosition = new Vector3(numbers[1], numbers[2], 0); break;
             case "up": Input.Release(); break;
-            case "wait": Engine.Run(Number(1)); return;
+            case "wait": Engine.Run(numbers[1]); return;
             default: Console.WriteLine("unknown command: " + words[0]); return;
         }
         Engine.Frame();
