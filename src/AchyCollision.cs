@@ -37,14 +37,9 @@ public class AchyCollision : MonoBehaviour {
             //gan tho the vao body va kho toa do
             parent.transform.SetParent(coll.transform);
             EnamyShoot enamyci = coll.transform.root.gameObject.GetComponent<EnamyShoot>();
-            if (enamyci)
+            // An enemy that is already dead takes no damage; the arrow still lodges in the body.
+            if (enamyci && !enamyci.isdie)
             {
-                // If the enemy is already dead, the method returns early: the arrow stays parented
-                // to the body with gravity off and still holds its Rigidbody2D.
-                if (enamyci.isdie)
-                {
-                    return;
-                }
                 SoundManager.Instance.GetSoundHit();
                 // A head ("H") hit costs double, 100; any other part 50.
                 if (coll.gameObject.name == "H")
@@ -118,8 +113,8 @@ public class AchyCollision : MonoBehaviour {
                     coll.gameObject.transform.root.gameObject.GetComponent<Enmayrun>().Ondie();
                 }
             }
-            // Unlike the other branches, this one reparents this child object, not the arrow root.
-            this.transform.SetParent(coll.transform);
+            // The arrow root follows the runner, so DestroiArchy removes this child with it.
+            parent.transform.SetParent(coll.transform);
             transform.GetChild(0).gameObject.SetActive(true);
             Invoke("DestroiArchy", 3);
         }

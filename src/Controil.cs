@@ -254,7 +254,9 @@ public class Controil : MonoBehaviour
                     parent.transform.localEulerAngles = new Vector3(0, 0, AngleBetweenVector2(pointst, new Vector2(pointst.x - 1, pointst.y)) - 180f);
                 }
 
-                if (Input.GetMouseButtonUp(0))
+                // Only the release of a press that was taken counts, so a release during the reload
+                // neither frees the bow nor fires the arrow already in flight.
+                if (Input.GetMouseButtonUp(0) && getdown)
                 {
                     powerful.gameObject.SetActive(false);
                     getdown = false;

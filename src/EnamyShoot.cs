@@ -112,8 +112,8 @@ public class EnamyShoot : MonoBehaviour
 		if (checkdie <= 0)
 		{
 			OnDie();
-			// Head or body kills start the dismantle sequence at once, in addition to the delayed
-			// one OnDie schedules; OndesTroid's counter keeps the stages in order.
+			// Head or body kills start the dismantle sequence at once; its first stage cancels the
+			// delayed start OnDie schedules, so the later stages keep their spacing.
 			if (roleCollider.BodyType == BodyType.Head || roleCollider.BodyType == BodyType.Body)
 			{
 				OndesTroid();
@@ -212,7 +212,11 @@ public class EnamyShoot : MonoBehaviour
 			{
 				archy.AddComponent<Rigidbody2D>();
 			}
-			archy.AddComponent<BallLauncher>().enabled = false;
+			if (!archy.GetComponent<BallLauncher>())
+			{
+				archy.AddComponent<BallLauncher>();
+			}
+			archy.GetComponent<BallLauncher>().enabled = false;
 			archy.GetComponent<Rigidbody2D>().gravityScale = 1f;
 			archy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(0f - focere, focere), UnityEngine.Random.Range(0f - focere, focere)), new Vector2(UnityEngine.Random.Range(0f - focereposition, focereposition), UnityEngine.Random.Range(0f - focereposition, focereposition)));
 		}
@@ -247,6 +251,7 @@ public class EnamyShoot : MonoBehaviour
 				AllBody.Add(archy);
 				archy.transform.SetParent((Transform)null);
 			}
+			CancelInvoke("OndesTroid");
 			Invoke("OndesTroid", 4f);
 		}
 		if (diecheckdestrid == 2)

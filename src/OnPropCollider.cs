@@ -41,6 +41,11 @@ public class OnPropCollider : MonoBehaviour
             {
                 return;
             }
+            // The controller sits on the arrow's parent, so a detached arrow has nothing to report.
+            if (go.parent == null)
+            {
+                return;
+            }
             var arrowCtrl = go.parent.GetComponent<ArrowCtrl>();
             // Only an arrow that has been shot and is not already marked as collided counts.
             if (arrowCtrl == null || arrowCtrl.IsCollision || (!arrowCtrl.IsShot))

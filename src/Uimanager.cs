@@ -271,7 +271,10 @@ public class Uimanager : MonoBehaviour
 			UnityEngine.Object.Destroy(deleteall[j]);
 		}
 		ManagerEnamy.instance.OnRePlay();
-		Controil.instance.OnRePlay();
+		if ((bool)Controil.instance)
+		{
+			Controil.instance.OnRePlay();
+		}
 		yield return new WaitForSeconds(1f);
 		isPlay = true;
 	}

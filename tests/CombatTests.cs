@@ -20,7 +20,7 @@ public class CombatTests : GameTest
         Assert.True(arrow.GetComponent<ArrowCtrl>().IsShot);
         Run("down 300 300");
         Assert.False(player.transform.Find("powerful").gameObject.activeSelf);
-        Run("up", "wait 0.5");
+        Run("up", "down 300 300", "move 100 200", "up", "wait 0.6");
         Assert.Equal(1, player.parenachy.childCount);
     }
 
@@ -128,5 +128,8 @@ public class CombatTests : GameTest
         ArrowCtrl late = Fire(enemy.transform.Find("Body").position);
         Assert.False(late.IsCollision);
         Assert.Equal(1, Uimanager.score);
+        Run("wait 6.5");
+        Assert.False(enemy == null);
+        Assert.True(enemy.transform.Find("Body") == null);
     }
 }

@@ -77,6 +77,17 @@ public class ItemTests : GameTest
     }
 
     [Fact]
+    public void APickupThatLeavesOnTheLeftComesBackFromTheRight()
+    {
+        StartPlaying();
+        ManagerEnamy.instance.enamySceen = -1;
+        Manageritem.instance.ShowItemKillAll(new Vector2(8, 8));
+        GameObject prop = GameObject.FindGameObjectsWithTag("dieall").Single();
+        Run("wait 16");
+        Assert.InRange(prop.transform.position.x, -5, 25);
+    }
+
+    [Fact]
     public void SoundGroupsPlayTheirSourcesInTurn()
     {
         StartPlaying();

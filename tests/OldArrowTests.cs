@@ -69,7 +69,8 @@ public class OldArrowTests : GameTest
         Assert.Equal(-50, enemy.checkdie);
         Assert.True(enemy.isdie);
         Assert.False(enemy.transform.Find("H").GetComponent<HingeJoint2D>().enabled);
-        PlayerArrow(Part(enemy, "Body"));
+        GameObject late = PlayerArrow(Part(enemy, "Body"));
+        Assert.False(late.GetComponent<Arrow>().inshot);
         Assert.Equal(-50, enemy.checkdie);
         Assert.Equal(1, Uimanager.score);
         Run("wait 3");

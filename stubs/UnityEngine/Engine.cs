@@ -68,8 +68,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in behaviours) if (Runs(b) && b.started) Send(b, "Update");
             foreach (Pending p in invokes.Where(p => p.at <= Time.time).OrderBy(p => p.at).ToList())
             {
-                invokes.Remove(p);
-                if (p.owner) Send(p.owner, p.method);
+                if (invokes.Remove(p) && p.owner) Send(p.owner, p.method);
             }
             foreach (Coroutine c in coroutines.ToList())
             {
