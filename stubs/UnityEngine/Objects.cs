@@ -124,7 +124,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) =>
             Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, at = Time.time + time });
 
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(p => ReferenceEquals(p.owner, this) && p.method == methodName);
 
         /// <summary>Runs the routine to its first yield now, the rest in later frames.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
