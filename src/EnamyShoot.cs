@@ -182,13 +182,13 @@ public class EnamyShoot : MonoBehaviour
 		// Turning joints on and bodies non-kinematic turns the rigged figure into a ragdoll.
 		for (int i = 0; i < AllBody.Count; i++)
 		{
-			if ((bool)AllBody[i])
+			if (AllBody[i])
 			{
-				if ((bool)AllBody[i].GetComponent<HingeJoint2D>())
+				if (AllBody[i].GetComponent<HingeJoint2D>())
 				{
 					AllBody[i].GetComponent<HingeJoint2D>().enabled = true;
 				}
-				if ((bool)AllBody[i].GetComponent<Rigidbody2D>())
+				if (AllBody[i].GetComponent<Rigidbody2D>())
 				{
 					AllBody[i].GetComponent<Rigidbody2D>().isKinematic = false;
 				}
@@ -196,17 +196,17 @@ public class EnamyShoot : MonoBehaviour
 			}
 		}
 		// The held arrow is detached so it falls on its own instead of with the bow arm.
-		if ((bool)archy)
+		if (archy)
 		{
-			archy.transform.SetParent((Transform)null);
+			archy.transform.SetParent(null);
 		}
-		if ((bool)cung)
+		if (cung)
 		{
 			cung.AddComponent<Rigidbody2D>();
 			cung.GetComponent<EdgeCollider2D>().enabled = true;
 			cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(0f - focere, focere), UnityEngine.Random.Range(10f, focere)), new Vector2(UnityEngine.Random.Range(0f - focereposition, focereposition), UnityEngine.Random.Range(0f - focereposition, focereposition)));
 		}
-		if ((bool)archy)
+		if (archy)
 		{
 			if (!archy.GetComponent<Rigidbody2D>())
 			{
@@ -240,16 +240,16 @@ public class EnamyShoot : MonoBehaviour
 		{
 			for (int i = 0; i < AllBody.Count; i++)
 			{
-				if ((bool)AllBody[i].GetComponent<HingeJoint2D>())
+				if (AllBody[i].GetComponent<HingeJoint2D>())
 				{
 					AllBody[i].GetComponent<HingeJoint2D>().enabled = false;
 				}
 			}
 			AllBody.Add(cung);
-			if ((bool)archy)
+			if (archy)
 			{
 				AllBody.Add(archy);
-				archy.transform.SetParent((Transform)null);
+				archy.transform.SetParent(null);
 			}
 			CancelInvoke("OndesTroid");
 			Invoke("OndesTroid", 4f);
@@ -258,7 +258,7 @@ public class EnamyShoot : MonoBehaviour
 		{
 			for (int k = 0; k < AllBody.Count; k++)
 			{
-				if ((bool)AllBody[k] && (bool)AllBody[k].GetComponent<Collider2D>())
+				if (AllBody[k] && AllBody[k].GetComponent<Collider2D>())
 				{
 					StartCoroutine(DelayDestroid(AllBody[k], UnityEngine.Random.Range(0f, 1f)));
 				}
@@ -383,7 +383,7 @@ public class EnamyShoot : MonoBehaviour
 			currStrength = Mathf.MoveTowards(currStrength, maxStrength, recoveryRate * Time.deltaTime);
 			parent.transform.localEulerAngles = new Vector3(0f, 0f, currStrength);
 			tagetkeocung.transform.Translate(speedmoveachy / 50f * Time.deltaTime, 0f, 0f);
-			if ((bool)archy)
+			if (archy)
 			{
 				archy.transform.Translate(0f, 0f, (0f - (speedmoveachy / 50f)) * Time.deltaTime);
 			}

@@ -24,7 +24,7 @@ public class EnamyrunAcyack : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)coll.transform.root.gameObject.GetComponent<Controil>())
+		if (coll.transform.root.gameObject.GetComponent<Controil>())
 		{
 			coll.transform.root.gameObject.GetComponent<Controil>().checkdie -= hitVal;
 			if (coll.transform.root.gameObject.GetComponent<Controil>().checkdie <= 0)

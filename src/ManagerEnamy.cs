@@ -44,7 +44,7 @@ public class ManagerEnamy : MonoBehaviour
 	{
 		// Spawn interval shrinks with score and is floored at 1 second: with timeDelay 2, a score
 		// of 10 gives 1.5 seconds and 20 or more gives 1.
-		float num = timeDelay - (float)Uimanager.score / 20f;
+		float num = timeDelay - Uimanager.score / 20f;
 		if (num < 1f)
 		{
 			num = 1f;

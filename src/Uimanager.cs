@@ -258,7 +258,7 @@ public class Uimanager : MonoBehaviour
 	/// </summary>
 	private IEnumerator DeayOnRePlay()
 	{
-		if ((bool)Controil.instance)
+		if (Controil.instance)
 		{
 			Vector3 position = Controil.instance.gameObject.transform.position;
 			UnityEngine.Object.Destroy(Controil.instance.gameObject);
@@ -271,7 +271,7 @@ public class Uimanager : MonoBehaviour
 			UnityEngine.Object.Destroy(deleteall[j]);
 		}
 		ManagerEnamy.instance.OnRePlay();
-		if ((bool)Controil.instance)
+		if (Controil.instance)
 		{
 			Controil.instance.OnRePlay();
 		}
