@@ -86,9 +86,9 @@ public class EnamyShoot : MonoBehaviour
 		// replays the hit sound.
 		if (isdie) return;
 		SoundManager.Instance.GetSoundHit();
-		arrowCtrl.CompleteCollision(success: true);
+		arrowCtrl.CompleteCollision(true);
 		arrowCtrl.FollowTarget(roleCollider.transform);
-		arrowCtrl.SetEffectState(state: true);
+		arrowCtrl.SetEffectState(true);
 		Debug.Log(string.Format("Enemy Normal Hit, RoleType:{0}\tBodyType:{1}\thitVal:{2}", arrowCtrl.RoleEnum, roleCollider.BodyType, arrowCtrl.HitVal));
 		int val = 0;
 		switch (roleCollider.BodyType)
@@ -172,10 +172,10 @@ public class EnamyShoot : MonoBehaviour
 		}
 		if (haveitem)
 		{
-			Manageritem.instance.ShowItemKillAll(base.transform.position);
+			Manageritem.instance.ShowItemKillAll(transform.position);
 			GetComponent<EnamyShoot>().haveitem = false;
 			GetComponent<Animator>().enabled = false;
-			base.transform.Find("Canvas").gameObject.SetActive(false);
+			transform.Find("Canvas").gameObject.SetActive(false);
 		}
 		addScore = false;
 		Uimanager.instance.UpdateScore();
@@ -192,7 +192,7 @@ public class EnamyShoot : MonoBehaviour
 				{
 					AllBody[i].GetComponent<Rigidbody2D>().isKinematic = false;
 				}
-				AllBody[i].transform.SetParent(base.gameObject.transform);
+				AllBody[i].transform.SetParent(transform);
 			}
 		}
 		// The held arrow is detached so it falls on its own instead of with the bow arm.
@@ -204,7 +204,7 @@ public class EnamyShoot : MonoBehaviour
 		{
 			cung.AddComponent<Rigidbody2D>();
 			cung.GetComponent<EdgeCollider2D>().enabled = true;
-			cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(0f - focere, focere), UnityEngine.Random.Range(10f, focere)), new Vector2(UnityEngine.Random.Range(0f - focereposition, focereposition), UnityEngine.Random.Range(0f - focereposition, focereposition)));
+			cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-focere, focere), UnityEngine.Random.Range(10f, focere)), new Vector2(UnityEngine.Random.Range(-focereposition, focereposition), UnityEngine.Random.Range(-focereposition, focereposition)));
 		}
 		if (archy)
 		{
@@ -218,13 +218,13 @@ public class EnamyShoot : MonoBehaviour
 			}
 			archy.GetComponent<BallLauncher>().enabled = false;
 			archy.GetComponent<Rigidbody2D>().gravityScale = 1f;
-			archy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(0f - focere, focere), UnityEngine.Random.Range(0f - focere, focere)), new Vector2(UnityEngine.Random.Range(0f - focereposition, focereposition), UnityEngine.Random.Range(0f - focereposition, focereposition)));
+			archy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-focere, focere), UnityEngine.Random.Range(-focere, focere)), new Vector2(UnityEngine.Random.Range(-focereposition, focereposition), UnityEngine.Random.Range(-focereposition, focereposition)));
 		}
 		isdie = true;
 		Invoke("OndesTroid", 3.2f);
 		// The spawn point goes back to the manager's free list so another enemy can appear there.
 		ManagerEnamy.instance.tranformEnamy.Add(instantiatePositon);
-		ManagerEnamy.instance.enamyOnSceen.Remove(base.gameObject);
+		ManagerEnamy.instance.enamyOnSceen.Remove(gameObject);
 		Invoke("DesTroiGroud", 1f);
 	}
 
@@ -267,7 +267,7 @@ public class EnamyShoot : MonoBehaviour
 		}
 		if (diecheckdestrid == 3)
 		{
-			UnityEngine.Object.Destroy(base.gameObject, UnityEngine.Random.Range(0f, 1f));
+			Destroy(gameObject, UnityEngine.Random.Range(0f, 1f));
 		}
 	}
 
@@ -282,7 +282,7 @@ public class EnamyShoot : MonoBehaviour
 		yield return new WaitForSeconds(time);
 		objeck.GetComponent<Collider2D>().isTrigger = true;
 		yield return new WaitForSeconds(1f);
-		UnityEngine.Object.Destroy(objeck);
+		Destroy(objeck);
 	}
 
 	/// <summary>
@@ -292,7 +292,7 @@ public class EnamyShoot : MonoBehaviour
 	{
 		if (!GetShot)
 		{
-			base.transform.position = new Vector3(UnityEngine.Random.Range(6, 16), UnityEngine.Random.Range(2.5f, 7f), base.transform.position.z);
+			transform.position = new Vector3(UnityEngine.Random.Range(6, 16), UnityEngine.Random.Range(2.5f, 7f), transform.position.z);
 		}
 	}
 
@@ -306,7 +306,7 @@ public class EnamyShoot : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(preab);
+		GameObject gameObject = Instantiate(preab);
 		gameObject.GetComponent<Rigidbody2D>().gravityScale = 0f;
 		gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		gameObject.transform.SetParent(parent.transform);
@@ -317,7 +317,7 @@ public class EnamyShoot : MonoBehaviour
 		ArrowCtrl component = gameObject.GetComponent<ArrowCtrl>();
 		// An arrow without ArrowCtrl is left as it is and never replaces the held one, so this
 		// enemy stops firing.
-		if (!(component == null))
+		if (component != null)
 		{
 			component.InitData(RoleType, 50);
 			gameObject.SetActive(true);
@@ -356,7 +356,7 @@ public class EnamyShoot : MonoBehaviour
 			// Resets the bowstring pull point before the next draw.
 			tagetkeocung.transform.localPosition = new Vector3(0.235f, 0.026f, 0f);
 			ArrowCtrl component2 = archy.GetComponent<ArrowCtrl>();
-			if (!(component2 == null))
+			if (component2 != null)
 			{
 				component2.Shot(component.GetTargetVec());
 				// Takes the next arrow straight after firing; GetArchy then waits 2 seconds before
@@ -385,7 +385,7 @@ public class EnamyShoot : MonoBehaviour
 			tagetkeocung.transform.Translate(speedmoveachy / 50f * Time.deltaTime, 0f, 0f);
 			if (archy)
 			{
-				archy.transform.Translate(0f, 0f, (0f - (speedmoveachy / 50f)) * Time.deltaTime);
+				archy.transform.Translate(0f, 0f, -speedmoveachy / 50f * Time.deltaTime);
 			}
 		}
 	}
@@ -397,7 +397,7 @@ public class EnamyShoot : MonoBehaviour
 	private float AngleBetweenVector2(Vector2 vec1, Vector2 vec2)
 	{
 		Vector2 from = vec2 - vec1;
-		float num = ((!(vec2.y < vec1.y)) ? 1 : (-1));
-		return Vector2.Angle(Vector2.right, from) * num;
+		float sign = (vec2.y < vec1.y) ? -1 : 1;
+		return Vector2.Angle(Vector2.right, from) * sign;
 	}
 }

@@ -20,7 +20,7 @@ public class EnamyrunAcyack : MonoBehaviour
 
 	private void OnCollisionEnter2D(Collision2D coll)
 	{
-		if (!(coll.gameObject.tag == "playerbody"))
+		if (coll.gameObject.tag != "playerbody")
 		{
 			return;
 		}
@@ -32,12 +32,12 @@ public class EnamyrunAcyack : MonoBehaviour
 				// The slider moves by the remaining HP, which is zero or negative here.
 				Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(Controil.instance.checkdie));
 				coll.transform.root.gameObject.GetComponent<Controil>().OnDie();
-				coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(0f - focere, focere), Random.Range(0f - focere, focere)), new Vector2(Random.Range(0f - focereposition, focereposition), Random.Range(0f - focereposition, focereposition)));
+				coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-focere, focere), Random.Range(-focere, focere)), new Vector2(Random.Range(-focereposition, focereposition), Random.Range(-focereposition, focereposition)));
 			}
 		}
 		// The item and hit effect trigger on any contact with a player body, fatal or not.
-		Manageritem.instance.CheckHp(base.transform.position);
-		GameObject gameObject = Object.Instantiate(instanceefct, base.transform.position, Quaternion.identity);
-		Object.Destroy(gameObject, 1f);
+		Manageritem.instance.CheckHp(transform.position);
+		GameObject gameObject = Instantiate(instanceefct, transform.position, Quaternion.identity);
+		Destroy(gameObject, 1f);
 	}
 }

@@ -34,7 +34,7 @@ public class ManagerEnamy : MonoBehaviour
 
 	private void GetArChyPositon()
 	{
-		foreach (Transform item in base.transform)
+		foreach (Transform item in transform)
 		{
 			tranformEnamy.Add(item);
 		}
@@ -57,14 +57,14 @@ public class ManagerEnamy : MonoBehaviour
 			for (index = Random.RandomRange(0, tranformEnamy.Count); tranformEnamy[index] == null; index = Random.RandomRange(0, tranformEnamy.Count))
 			{
 			}
-			GameObject gameObject = Object.Instantiate(enamy, tranformEnamy[index].position, Quaternion.identity);
+			GameObject gameObject = Instantiate(enamy, tranformEnamy[index].position, Quaternion.identity);
 			gameObject.GetComponent<EnamyShoot>().instantiatePositon = tranformEnamy[index];
 			tranformEnamy.Remove(tranformEnamy[index]);
 			enamyOnSceen.Add(gameObject);
 			check++;
 			if (check % 10 == 0)
 			{
-				GameObject gameObject2 = Object.Instantiate(enamyMove, enamyMovePosition.position, Quaternion.identity);
+				GameObject gameObject2 = Instantiate(enamyMove, enamyMovePosition.position, Quaternion.identity);
 				gameObject2.transform.eulerAngles = new Vector3(0f, -20f, 0f);
 			}
 		}

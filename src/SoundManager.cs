@@ -45,7 +45,7 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	private void GetSoundData(string name, List<AudioSource> OB)
 	{
-		foreach (Transform item in base.transform.Find(name))
+		foreach (Transform item in transform.Find(name))
 		{
 			OB.Add(item.GetComponent<AudioSource>());
 		}

@@ -86,14 +86,14 @@ public class Uimanager : MonoBehaviour
 		score = 0;
 		if (PlayerPrefs.GetInt("Sound") == 1)
 		{
-			setSound.transform.GetChild(0).gameObject.SetActive(value: true);
-			setSound.transform.GetChild(1).gameObject.SetActive(value: false);
+			setSound.transform.GetChild(0).gameObject.SetActive(true);
+			setSound.transform.GetChild(1).gameObject.SetActive(false);
 			Camera.main.gameObject.GetComponent<AudioListener>().enabled = true;
 		}
 		else
 		{
-			setSound.transform.GetChild(0).gameObject.SetActive(value: false);
-			setSound.transform.GetChild(1).gameObject.SetActive(value: true);
+			setSound.transform.GetChild(0).gameObject.SetActive(false);
+			setSound.transform.GetChild(1).gameObject.SetActive(true);
 			Camera.main.gameObject.GetComponent<AudioListener>().enabled = false;
 		}
 	}
@@ -115,14 +115,14 @@ public class Uimanager : MonoBehaviour
 		PlayerPrefs.Save();
 		if (PlayerPrefs.GetInt("Sound") == 1)
 		{
-			setSound.transform.GetChild(0).gameObject.SetActive(value: true);
-			setSound.transform.GetChild(1).gameObject.SetActive(value: false);
+			setSound.transform.GetChild(0).gameObject.SetActive(true);
+			setSound.transform.GetChild(1).gameObject.SetActive(false);
 			Camera.main.gameObject.GetComponent<AudioListener>().enabled = true;
 		}
 		else
 		{
-			setSound.transform.GetChild(0).gameObject.SetActive(value: false);
-			setSound.transform.GetChild(1).gameObject.SetActive(value: true);
+			setSound.transform.GetChild(0).gameObject.SetActive(false);
+			setSound.transform.GetChild(1).gameObject.SetActive(true);
 			Camera.main.gameObject.GetComponent<AudioListener>().enabled = false;
 		}
 	}
@@ -167,7 +167,7 @@ public class Uimanager : MonoBehaviour
 
 	public void OpPlayOnHowPlay()
 	{
-		GetComponent<Animator>().SetBool("hpl", value: false);
+		GetComponent<Animator>().SetBool("hpl", false);
 		Time.timeScale = 1f;
 	}
 
@@ -179,7 +179,7 @@ public class Uimanager : MonoBehaviour
 		isPlay = true;
 		if (PlayerPrefs.GetInt("Howplay") == 0)
 		{
-			GetComponent<Animator>().SetBool("hpl", value: true);
+			GetComponent<Animator>().SetBool("hpl", true);
 			Time.timeScale = 0f;
 			PlayerPrefs.SetInt("Howplay", 1);
 			PlayerPrefs.Save();
@@ -203,7 +203,7 @@ public class Uimanager : MonoBehaviour
 
 	private IEnumerator DelayScaleScore(GameObject ob)
 	{
-		ob.SetActive(value: true);
+		ob.SetActive(true);
 		int i = 0;
 		// Grows the text by 0.1 for 7 steps and shrinks it for 7, then forces scale 1 to undo
 		// drift.
@@ -216,40 +216,40 @@ public class Uimanager : MonoBehaviour
 			}
 			else
 			{
-				txtScore.transform.localScale += new Vector3(0f - sc, 0f - sc, 0f - sc);
+				txtScore.transform.localScale += new Vector3(-sc, -sc, -sc);
 			}
 			i++;
 		}
 		txtScore.transform.localScale = new Vector3(1f, 1f, 1f);
 		yield return new WaitForSeconds(1f);
-		ob.SetActive(value: false);
+		ob.SetActive(false);
 	}
 
 	public void OnLost()
 	{
 		isPlay = false;
 		Manageritem.instance.HideAllProp();
-		txtScore.gameObject.SetActive(value: false);
+		txtScore.gameObject.SetActive(false);
 		Invoke("ActionOnLost", 2f);
 	}
 
 	private void ActionOnLost()
 	{
-		PaneLost.SetActive(value: true);
+		PaneLost.SetActive(true);
 		StartCoroutine(OnLosts());
 	}
 
 	public void Replay()
 	{
-		txtScore.gameObject.SetActive(value: true);
+		txtScore.gameObject.SetActive(true);
 		Debug.Log("AdmodADS.instance.Hidebaner();");
-		PaneLost.SetActive(value: false);
+		PaneLost.SetActive(false);
 		StartCoroutine(DeayOnRePlay());
 		score = 0;
 		txtScore.text = score.ToString();
 		StartCoroutine(ChanGevalueSlide(200));
-		GetComponent<Animator>().SetBool("newBest", value: false);
-		btnPlay.SetActive(value: false);
+		GetComponent<Animator>().SetBool("newBest", false);
+		btnPlay.SetActive(false);
 	}
 
 	/// <summary>
@@ -261,14 +261,14 @@ public class Uimanager : MonoBehaviour
 		if (Controil.instance)
 		{
 			Vector3 position = Controil.instance.gameObject.transform.position;
-			UnityEngine.Object.Destroy(Controil.instance.gameObject);
-			UnityEngine.Object.Instantiate(makeplayer, position, Quaternion.identity);
+			Destroy(Controil.instance.gameObject);
+			Instantiate(makeplayer, position, Quaternion.identity);
 		}
 		List<GameObject> deleteall = new List<GameObject>();
 		deleteall.AddRange(GameObject.FindGameObjectsWithTag("destroid"));
 		for (int j = 0; j < deleteall.Count; j++)
 		{
-			UnityEngine.Object.Destroy(deleteall[j]);
+			Destroy(deleteall[j]);
 		}
 		ManagerEnamy.instance.OnRePlay();
 		if (Controil.instance)
@@ -281,7 +281,7 @@ public class Uimanager : MonoBehaviour
 
 	private IEnumerator OnLosts()
 	{
-		txtDelayScore.gameObject.transform.GetChild(0).gameObject.SetActive(value: true);
+		txtDelayScore.gameObject.transform.GetChild(0).gameObject.SetActive(true);
 		bool newBest = false;
 		// The best score is read before any update, so newBest compares against the stored record.
 		txtMaxScore.text = PlayerPrefs.GetInt("scoreMax") + " Best";
@@ -315,16 +315,16 @@ public class Uimanager : MonoBehaviour
 			}
 		}
 		txtDelayScore.text = score + " kill";
-		txtDelayScore.gameObject.transform.GetChild(0).gameObject.SetActive(value: false);
+		txtDelayScore.gameObject.transform.GetChild(0).gameObject.SetActive(false);
 		Debug.Log(newBest);
 		if (newBest)
 		{
 			PlayerPrefs.SetInt("scoreMax", score);
 			PlayerPrefs.Save();
 			SoundManager.Instance.newBest.Play();
-			GetComponent<Animator>().SetBool("newBest", value: true);
+			GetComponent<Animator>().SetBool("newBest", true);
 			txtMaxScore.text = PlayerPrefs.GetInt("scoreMax") + " New Best";
 		}
-		btnPlay.SetActive(value: true);
+		btnPlay.SetActive(true);
 	}
 }
