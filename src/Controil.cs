@@ -289,12 +289,11 @@ public class Controil : MonoBehaviour
                         {
                             moveacheed = 1f;
                         }
-                        float getlalen = -moveacheed;
                         // The number of lit gauge segments is draw / 0.2. For example, 0.5 gives
                         // 2.5, which truncates to 2 red segments.
                         float count= moveacheed / ScaleLength;
                         SetLiDuNum((int)count);
-                        ob.transform.localPosition = new Vector3(0, 0, getlalen);
+                        ob.transform.localPosition = new Vector3(0, 0, -moveacheed);
                         parent.transform.localEulerAngles = new Vector3(0, 0, AngleBetweenVector2(pointst, PointCheck.position) - 180f);
                     }
                 }

@@ -74,10 +74,7 @@ public class EnamyShoot : MonoBehaviour
         // Every child collider reports arrow hits back to OnCollArrow, tagged with this enemy's
         // RoleType.
         List<OnRoleCollider> list = GetComponentsInChildren<OnRoleCollider>().ToList();
-        list.ForEach(delegate(OnRoleCollider m)
-        {
-            m.InitData(this.RoleType, new Action<ArrowCtrl, OnRoleCollider>(this.OnCollArrow));
-        });
+        list.ForEach(m => m.InitData(RoleType, OnCollArrow));
 	}
 
 	private void OnCollArrow(ArrowCtrl arrowCtrl, OnRoleCollider roleCollider)
@@ -126,8 +123,7 @@ public class EnamyShoot : MonoBehaviour
 		positionlast = archy.transform.localPosition;
 		rotaylast = archy.transform.localEulerAngles;
 		// Range(0, 6) yields 0 to 5, so about one enemy in six carries an item.
-		int num = UnityEngine.Random.Range(0, 6);
-		if (num == 1)
+		if (UnityEngine.Random.Range(0, 6) == 1)
 		{
 			haveitem = true;
 			this.GetComponent<Animator>().enabled = true;
@@ -306,22 +302,22 @@ public class EnamyShoot : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = Instantiate(preab);
-		gameObject.GetComponent<Rigidbody2D>().gravityScale = 0f;
-		gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-		gameObject.transform.SetParent(parent.transform);
-		gameObject.transform.localPosition = positionlast;
-		gameObject.transform.localEulerAngles = new Vector3(0f, -90f, 0f);
-		gameObject.GetComponent<BallLauncher>().enabled = false;
-		gameObject.GetComponent<BallLauncher>().inshow = false;
-		ArrowCtrl component = gameObject.GetComponent<ArrowCtrl>();
+		GameObject arrow = Instantiate(preab);
+		arrow.GetComponent<Rigidbody2D>().gravityScale = 0f;
+		arrow.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+		arrow.transform.SetParent(parent.transform);
+		arrow.transform.localPosition = positionlast;
+		arrow.transform.localEulerAngles = new Vector3(0f, -90f, 0f);
+		arrow.GetComponent<BallLauncher>().enabled = false;
+		arrow.GetComponent<BallLauncher>().inshow = false;
+		ArrowCtrl arrowCtrl = arrow.GetComponent<ArrowCtrl>();
 		// An arrow without ArrowCtrl is left as it is and never replaces the held one, so this
 		// enemy stops firing.
-		if (component != null)
+		if (arrowCtrl != null)
 		{
-			component.InitData(RoleType, 50);
-			gameObject.SetActive(true);
-			archy = gameObject;
+			arrowCtrl.InitData(RoleType, 50);
+			arrow.SetActive(true);
+			archy = arrow;
 			Invoke("EnbleShot", 2f);
 		}
 	}
@@ -352,13 +348,13 @@ public class EnamyShoot : MonoBehaviour
 		if (!isdie)
 		{
 			SoundManager.Instance.GetSoundArchiShoot();
-			BallLauncher component = archy.GetComponent<BallLauncher>();
+			BallLauncher launcher = archy.GetComponent<BallLauncher>();
 			// Resets the bowstring pull point before the next draw.
 			tagetkeocung.transform.localPosition = new Vector3(0.235f, 0.026f, 0f);
-			ArrowCtrl component2 = archy.GetComponent<ArrowCtrl>();
-			if (component2 != null)
+			ArrowCtrl arrowCtrl = archy.GetComponent<ArrowCtrl>();
+			if (arrowCtrl != null)
 			{
-				component2.Shot(component.GetTargetVec());
+				arrowCtrl.Shot(launcher.GetTargetVec());
 				// Takes the next arrow straight after firing; GetArchy then waits 2 seconds before
 				// aiming again.
 				Invoke("GetArchy", 0f);

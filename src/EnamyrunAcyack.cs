@@ -37,7 +37,7 @@ public class EnamyrunAcyack : MonoBehaviour
 		}
 		// The item and hit effect trigger on any contact with a player body, fatal or not.
 		Manageritem.instance.CheckHp(transform.position);
-		GameObject gameObject = Instantiate(instanceefct, transform.position, Quaternion.identity);
-		Destroy(gameObject, 1f);
+		GameObject effect = Instantiate(instanceefct, transform.position, Quaternion.identity);
+		Destroy(effect, 1f);
 	}
 }

@@ -44,10 +44,10 @@ public class ManagerEnamy : MonoBehaviour
 	{
 		// Spawn interval shrinks with score and is floored at 1 second: with timeDelay 2, a score
 		// of 10 gives 1.5 seconds and 20 or more gives 1.
-		float num = timeDelay - Uimanager.score / 20f;
-		if (num < 1f)
+		float delay = timeDelay - Uimanager.score / 20f;
+		if (delay < 1f)
 		{
-			num = 1f;
+			delay = 1f;
 		}
 		if (enamyOnSceen.Count <= enamySceen && Uimanager.instance.isPlay)
 		{
@@ -57,18 +57,18 @@ public class ManagerEnamy : MonoBehaviour
 			for (index = Random.RandomRange(0, tranformEnamy.Count); tranformEnamy[index] == null; index = Random.RandomRange(0, tranformEnamy.Count))
 			{
 			}
-			GameObject gameObject = Instantiate(enamy, tranformEnamy[index].position, Quaternion.identity);
-			gameObject.GetComponent<EnamyShoot>().instantiatePositon = tranformEnamy[index];
+			GameObject enemy = Instantiate(enamy, tranformEnamy[index].position, Quaternion.identity);
+			enemy.GetComponent<EnamyShoot>().instantiatePositon = tranformEnamy[index];
 			tranformEnamy.Remove(tranformEnamy[index]);
-			enamyOnSceen.Add(gameObject);
+			enamyOnSceen.Add(enemy);
 			check++;
 			if (check % 10 == 0)
 			{
-				GameObject gameObject2 = Instantiate(enamyMove, enamyMovePosition.position, Quaternion.identity);
-				gameObject2.transform.eulerAngles = new Vector3(0f, -20f, 0f);
+				GameObject runner = Instantiate(enamyMove, enamyMovePosition.position, Quaternion.identity);
+				runner.transform.eulerAngles = new Vector3(0f, -20f, 0f);
 			}
 		}
-		Invoke("MakeEnamy", num);
+		Invoke("MakeEnamy", delay);
 	}
 
 	/// <summary>

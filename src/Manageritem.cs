@@ -70,15 +70,14 @@ public class Manageritem : MonoBehaviour {
     /// </summary>
     public GameObject GetAchy()
     {
-        GameObject gg=null;
-        gg = archylist[index];
-            gg.SetActive(true);
+        GameObject arrow = archylist[index];
+        arrow.SetActive(true);
         index++;
         if(index==archylist.Count)
         {
             index = 0;
         }
-            return gg;
+        return arrow;
     }
 	// Update is called once per frame
 	void Update () {

@@ -58,12 +58,12 @@ public class PaticalHp : MonoBehaviour {
     /// </summary>
     IEnumerator delay()
     {
-        float xx=Random.Range(-0.5f, 0.5f);
-        float yy = Random.Range(-0.5f, 0.5f);
+        float dx = Random.Range(-0.5f, 0.5f);
+        float dy = Random.Range(-0.5f, 0.5f);
         for (int i = 0; i < 100; i++)
         {
             yield return new WaitForSeconds(0.005f);
-            transform.Translate(xx/3, yy/3, 0);
+            transform.Translate(dx/3, dy/3, 0);
             if (!move)
             {
                 break;

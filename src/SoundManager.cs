@@ -43,11 +43,11 @@ public class SoundManager : MonoBehaviour
 	/// <summary>
 	/// Find returns null when the child group is missing, and the loop then throws.
 	/// </summary>
-	private void GetSoundData(string name, List<AudioSource> OB)
+	private void GetSoundData(string name, List<AudioSource> sources)
 	{
 		foreach (Transform item in transform.Find(name))
 		{
-			OB.Add(item.GetComponent<AudioSource>());
+			sources.Add(item.GetComponent<AudioSource>());
 		}
 	}
 

@@ -61,22 +61,22 @@ public class Uimanager : MonoBehaviour
 		}
 		PlayerPrefs.Save();
 		// The nested loop counts 3+3+3+5+5 = 19; only the log uses it.
-		int num = 0;
-		int num2 = 5;
-		int num3 = 5;
-		int num4 = 0;
-		while (num4 < num2)
+		int count = 0;
+		int rows = 5;
+		int columns = 5;
+		int row = 0;
+		while (row < rows)
 		{
-			for (int i = 0; i < num3; i++)
+			for (int i = 0; i < columns; i++)
 			{
-				if (num4 > 2 || i < 3)
+				if (row > 2 || i < 3)
 				{
-					num++;
+					count++;
 				}
 			}
-			num4++;
+			row++;
 		}
-		Debug.Log("cccc " + num);
+		Debug.Log("cccc " + count);
 		Debug.Log("ctt " + 247);
 	}
 
@@ -291,12 +291,12 @@ public class Uimanager : MonoBehaviour
 		}
 		if (score < 15)
 		{
-			int coutn = 0;
+			int count = 0;
 			for (int i = 0; i < score; i++)
 			{
 				yield return new WaitForSeconds(0.1f);
-				coutn++;
-				txtDelayScore.text = coutn + " kill";
+				count++;
+				txtDelayScore.text = count + " kill";
 				SoundManager.Instance.GetSoundScore();
 			}
 		}
@@ -304,13 +304,13 @@ public class Uimanager : MonoBehaviour
 		{
 			// High scores count up in 15 steps of score/15, e.g. 40 counts by 2 to 30; the final
 			// line then shows the exact total.
-			int delay = score / 15;
-			int coutn = 0;
+			int step = score / 15;
+			int count = 0;
 			for (int i = 0; i < 15; i++)
 			{
 				yield return new WaitForSeconds(0.1f);
-				coutn += delay;
-				txtDelayScore.text = coutn + " kill";
+				count += step;
+				txtDelayScore.text = count + " kill";
 				SoundManager.Instance.GetSoundScore();
 			}
 		}
