@@ -52,13 +52,13 @@ public class AcheyControillEnamy : MonoBehaviour {
                     if (contro)
                     {
                         contro.checkdie -= hitVal * 2;
-                        Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(-hitVal * 2));
+                        Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(-hitVal * 2));
                     }
                 }
                 else
                 {
                     contro.checkdie -= hitVal;
-                    Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(-hitVal ));
+                    Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(-hitVal ));
                 }
 
                 // Reached on every hit at zero or below, so Controil.OnDie relies on its own isdie

@@ -47,7 +47,7 @@ public class Controil : MonoBehaviour
     public float GetNewArrchyTime = .5f;
     public List<GameObject> AllBody = new List<GameObject>();  //cơ quan trên nhân vật
     bool getdown;
-    float moveacheed;
+    float drawAmount;
     Styletouch gettouch= Styletouch.isnull;
 
     private float currSpeed;
@@ -56,8 +56,8 @@ public class Controil : MonoBehaviour
 
     private bool m_IsBusy;
     public Transform ob;
-    float focere = 50f;
-    float focereposition = 1f;
+    float force = 50f;
+    float forcePosition = 1f;
     public RoleType RoleType;
     int index = 1;
     public void Awake()
@@ -106,7 +106,7 @@ public class Controil : MonoBehaviour
                 return;
         }
         checkdie -= hitVal;
-        Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(-hitVal));
+        Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(-hitVal));
         if (checkdie <= 0)
         {
             // This runs before OnDie, so the game-load call happens even though OnDie itself runs
@@ -157,7 +157,7 @@ public class Controil : MonoBehaviour
             powerful.gameObject.SetActive(false);
             cung.AddComponent<Rigidbody2D>();
             cung.GetComponent<EdgeCollider2D>().enabled = true;
-            cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-focere, focere), UnityEngine.Random.Range(-focere, focere)), new Vector2(UnityEngine.Random.Range(-focereposition, focereposition), UnityEngine.Random.Range(-focereposition, focereposition)));
+            cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-force, force), UnityEngine.Random.Range(-force, force)), new Vector2(UnityEngine.Random.Range(-forcePosition, forcePosition), UnityEngine.Random.Range(-forcePosition, forcePosition)));
             if (arrchy)
             {
                 arrchy.transform.SetParent(null);
@@ -167,7 +167,7 @@ public class Controil : MonoBehaviour
                     arrchy.AddComponent<Rigidbody2D>();
                 }
                 arrchy.GetComponent<Rigidbody2D>().gravityScale = 1;
-                arrchy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-focere, focere), UnityEngine.Random.Range(-focere, focere)), new Vector2(UnityEngine.Random.Range(-focereposition, focereposition), UnityEngine.Random.Range(-focereposition, focereposition)));
+                arrchy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-force, force), UnityEngine.Random.Range(-force, force)), new Vector2(UnityEngine.Random.Range(-forcePosition, forcePosition), UnityEngine.Random.Range(-forcePosition, forcePosition)));
             }
             // isdie is set last; input handling and OnCollArrow stop once it is true.
             isdie = true;
@@ -263,7 +263,7 @@ public class Controil : MonoBehaviour
                     pointen = PointCheck.position;
                     // A release with no drag gives 0 speed, so no arrow is fired and the bow is
                     // freed.
-                    currSpeed = moveacheed * maxSpeed;
+                    currSpeed = drawAmount * maxSpeed;
                     if (currSpeed > 0)
                     {
                         Shot();
@@ -273,7 +273,7 @@ public class Controil : MonoBehaviour
                         m_IsBusy = false;
                     }
                     ob.transform.localPosition = new Vector3(0, 0, 0);
-                    moveacheed = 0;
+                    drawAmount = 0;
                 }
 
                 if (getdown)
@@ -281,19 +281,19 @@ public class Controil : MonoBehaviour
                     // Dragging counts only while the pointer is left of the press point.
                     if (PointCheck.position.x < pointst.x)
                     {
-                        moveacheed = Vector2.Distance(pointst, PointCheck.position);
+                        drawAmount = Vector2.Distance(pointst, PointCheck.position);
                         // Draw distance is divided by LaLiLength and capped at 1. For example, 5
                         // units with LaLiLength 10 gives 0.5.
-                        moveacheed = moveacheed / LaLiLength;
-                        if (moveacheed >= 1f)
+                        drawAmount = drawAmount / LaLiLength;
+                        if (drawAmount >= 1f)
                         {
-                            moveacheed = 1f;
+                            drawAmount = 1f;
                         }
                         // The number of lit gauge segments is draw / 0.2. For example, 0.5 gives
                         // 2.5, which truncates to 2 red segments.
-                        float count= moveacheed / ScaleLength;
+                        float count= drawAmount / ScaleLength;
                         SetLiDuNum((int)count);
-                        ob.transform.localPosition = new Vector3(0, 0, -moveacheed);
+                        ob.transform.localPosition = new Vector3(0, 0, -drawAmount);
                         parent.transform.localEulerAngles = new Vector3(0, 0, AngleBetweenVector2(pointst, PointCheck.position) - 180f);
                     }
                 }

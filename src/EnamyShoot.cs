@@ -19,7 +19,7 @@ public class EnamyShoot : MonoBehaviour
 
 	public float currStrength;
 
-	private int diecheckdestrid;
+	private int destroyStage;
 
 	public bool GetShot;
 
@@ -39,7 +39,7 @@ public class EnamyShoot : MonoBehaviour
 
 	private Vector3 positionlast;
 
-	private Vector2 posttionlockat;
+	private Vector2 aimPoint;
 
 	public GameObject preab;
 
@@ -61,9 +61,9 @@ public class EnamyShoot : MonoBehaviour
 
 	public int checkdie = 100;
 
-	private float focere = 50f;
+	private float force = 50f;
 
-	private float focereposition = 1f;
+	private float forcePosition = 1f;
 
 	public List<GameObject> hpEffct = new List<GameObject>();
 
@@ -200,7 +200,7 @@ public class EnamyShoot : MonoBehaviour
 		{
 			cung.AddComponent<Rigidbody2D>();
 			cung.GetComponent<EdgeCollider2D>().enabled = true;
-			cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-focere, focere), UnityEngine.Random.Range(10f, focere)), new Vector2(UnityEngine.Random.Range(-focereposition, focereposition), UnityEngine.Random.Range(-focereposition, focereposition)));
+			cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-force, force), UnityEngine.Random.Range(10f, force)), new Vector2(UnityEngine.Random.Range(-forcePosition, forcePosition), UnityEngine.Random.Range(-forcePosition, forcePosition)));
 		}
 		if (archy)
 		{
@@ -214,7 +214,7 @@ public class EnamyShoot : MonoBehaviour
 			}
 			archy.GetComponent<BallLauncher>().enabled = false;
 			archy.GetComponent<Rigidbody2D>().gravityScale = 1f;
-			archy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-focere, focere), UnityEngine.Random.Range(-focere, focere)), new Vector2(UnityEngine.Random.Range(-focereposition, focereposition), UnityEngine.Random.Range(-focereposition, focereposition)));
+			archy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(UnityEngine.Random.Range(-force, force), UnityEngine.Random.Range(-force, force)), new Vector2(UnityEngine.Random.Range(-forcePosition, forcePosition), UnityEngine.Random.Range(-forcePosition, forcePosition)));
 		}
 		isdie = true;
 		Invoke("OndesTroid", 3.2f);
@@ -231,8 +231,8 @@ public class EnamyShoot : MonoBehaviour
 	/// </summary>
 	public void OndesTroid()
 	{
-		diecheckdestrid++;
-		if (diecheckdestrid == 1)
+		destroyStage++;
+		if (destroyStage == 1)
 		{
 			for (int i = 0; i < AllBody.Count; i++)
 			{
@@ -250,7 +250,7 @@ public class EnamyShoot : MonoBehaviour
 			CancelInvoke("OndesTroid");
 			Invoke("OndesTroid", 4f);
 		}
-		if (diecheckdestrid == 2)
+		if (destroyStage == 2)
 		{
 			for (int k = 0; k < AllBody.Count; k++)
 			{
@@ -261,7 +261,7 @@ public class EnamyShoot : MonoBehaviour
 			}
 			Invoke("OndesTroid", 5f);
 		}
-		if (diecheckdestrid == 3)
+		if (destroyStage == 3)
 		{
 			Destroy(gameObject, UnityEngine.Random.Range(0f, 1f));
 		}
@@ -273,12 +273,12 @@ public class EnamyShoot : MonoBehaviour
 		groud.transform.Rotate(0f, 0f, UnityEngine.Random.Range(-10, 10));
 	}
 
-	private IEnumerator DelayDestroid(GameObject objeck, float time)
+	private IEnumerator DelayDestroid(GameObject part, float time)
 	{
 		yield return new WaitForSeconds(time);
-		objeck.GetComponent<Collider2D>().isTrigger = true;
+		part.GetComponent<Collider2D>().isTrigger = true;
 		yield return new WaitForSeconds(1f);
-		Destroy(objeck);
+		Destroy(part);
 	}
 
 	/// <summary>
@@ -335,9 +335,9 @@ public class EnamyShoot : MonoBehaviour
 			archy.transform.localEulerAngles = new Vector3(0f, -90f, 0f);
 			archy.GetComponent<BallLauncher>().enabled = true;
 			archy.transform.GetChild(0).GetComponent<BoxCollider2D>().enabled = true;
-			posttionlockat = archy.GetComponent<BallLauncher>().GetPosition();
+			aimPoint = archy.GetComponent<BallLauncher>().GetPosition();
 			// Subtracting 180 flips the angle towards the target so the bow arm turns to face it.
-			maxStrength = AngleBetweenVector2(parent.transform.position, posttionlockat) - 180f;
+			maxStrength = AngleBetweenVector2(parent.transform.position, aimPoint) - 180f;
 			speedmoveachy = archy.GetComponent<BallLauncher>().GetData();
 			Invoke("Shot", 1f);
 		}

@@ -8,9 +8,9 @@ public class EnamyrunAcyack : MonoBehaviour
 {
 	public GameObject instanceefct;
 
-	private float focere = 5000f;
+	private float force = 5000f;
 
-	private float focereposition = 1f;
+	private float forcePosition = 1f;
 
 	private int hitVal = 100;
 
@@ -30,9 +30,9 @@ public class EnamyrunAcyack : MonoBehaviour
 			if (coll.transform.root.gameObject.GetComponent<Controil>().checkdie <= 0)
 			{
 				// The slider moves by the remaining HP, which is zero or negative here.
-				Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(Controil.instance.checkdie));
+				Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(Controil.instance.checkdie));
 				coll.transform.root.gameObject.GetComponent<Controil>().OnDie();
-				coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-focere, focere), Random.Range(-focere, focere)), new Vector2(Random.Range(-focereposition, focereposition), Random.Range(-focereposition, focereposition)));
+				coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-force, force), Random.Range(-force, force)), new Vector2(Random.Range(-forcePosition, forcePosition), Random.Range(-forcePosition, forcePosition)));
 			}
 		}
 		// The item and hit effect trigger on any contact with a player body, fatal or not.

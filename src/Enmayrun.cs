@@ -19,12 +19,12 @@ public class Enmayrun : MonoBehaviour
 
     private float taget;
     private float time;
-    private bool call = true;
+    private bool waitAtPlayer = true;
 
     private bool isdie = false;
 
-    private float focere = 100;
-    private float focereposition = 1;
+    private float force = 100;
+    private float forcePosition = 1;
 
     public void Awake()
     {
@@ -113,14 +113,14 @@ public class Enmayrun : MonoBehaviour
 
     private void Update()
     {
-        // Once the enemy is within 0.1 of the stop point, it stands for 4 s. After that, call is
-        // false and it moves on until it passes x = -10.
-        if (transform.position.x <= taget + 0.1f && call)
+        // Once the enemy is within 0.1 of the stop point, it stands for 4 s. After that,
+        // waitAtPlayer is false and it moves on until it passes x = -10.
+        if (transform.position.x <= taget + 0.1f && waitAtPlayer)
         {
             time += Time.deltaTime;
             if (time >= 4)
             {
-                call = false;
+                waitAtPlayer = false;
             }
         }
         else

@@ -65,15 +65,15 @@ public class FlyflowSin : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D other) {
     }
 
-    private int xx;
+    private int destroyCalls;
     /// <summary>
     /// Only the first call does anything. Hits that arrive during the 0.1 s destroy delay are
     /// ignored.
     /// </summary>
     public void OnDestroyOb()
     {
-        xx++;
-        if (xx==1)
+        destroyCalls++;
+        if (destroyCalls==1)
         {
             // Child index 2 is shown and detached so it outlives this pickup, which needs at least
             // three children.

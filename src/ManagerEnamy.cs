@@ -9,7 +9,7 @@ public class ManagerEnamy : MonoBehaviour
 {
 	public static ManagerEnamy instance;
 
-	private int check;
+	private int spawnCount;
 
 	public GameObject enamy;
 
@@ -61,8 +61,8 @@ public class ManagerEnamy : MonoBehaviour
 			enemy.GetComponent<EnamyShoot>().instantiatePositon = tranformEnamy[index];
 			tranformEnamy.Remove(tranformEnamy[index]);
 			enamyOnSceen.Add(enemy);
-			check++;
-			if (check % 10 == 0)
+			spawnCount++;
+			if (spawnCount % 10 == 0)
 			{
 				GameObject runner = Instantiate(enamyMove, enamyMovePosition.position, Quaternion.identity);
 				runner.transform.eulerAngles = new Vector3(0f, -20f, 0f);
@@ -79,7 +79,7 @@ public class ManagerEnamy : MonoBehaviour
 	{
 		tranformEnamy.Clear();
 		enamyOnSceen.Clear();
-		check = 0;
+		spawnCount = 0;
 		GetArChyPositon();
 	}
 }

@@ -16,7 +16,7 @@ public class PaticalHp : MonoBehaviour {
         SoundManager.Instance.HP.Play();
         // The target is read once, so a player who moves afterwards is not followed.
         taget = Controil.instance.gameObject.transform.position;
-        StartCoroutine(delay());
+        StartCoroutine(Scatter());
         move = true;
 	}
 	
@@ -49,14 +49,14 @@ public class PaticalHp : MonoBehaviour {
         {
             Controil.instance.checkdie = 200;
         }
-        Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(addHp));
+        Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(addHp));
         Destroy(gameObject, 2);
     }
     /// <summary>
     /// Scatter runs for up to 100 steps of at most ±0.167 units each. Each step waits at least one
     /// frame and stops once the effect arrives.
     /// </summary>
-    IEnumerator delay()
+    IEnumerator Scatter()
     {
         float dx = Random.Range(-0.5f, 0.5f);
         float dy = Random.Range(-0.5f, 0.5f);

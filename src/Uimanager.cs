@@ -131,7 +131,7 @@ public class Uimanager : MonoBehaviour
 	/// Steps the HP slider by one every 5 ms, |value| steps in all; the bar turns red on loss and
 	/// green on gain.
 	/// </summary>
-	public IEnumerator ChanGevalueSlide(int value)
+	public IEnumerator ChangeValueSlide(int value)
 	{
 		Debug.Log("Changed To:" + value);
 		int i;
@@ -244,10 +244,10 @@ public class Uimanager : MonoBehaviour
 		txtScore.gameObject.SetActive(true);
 		Debug.Log("AdmodADS.instance.Hidebaner();");
 		PaneLost.SetActive(false);
-		StartCoroutine(DeayOnRePlay());
+		StartCoroutine(DelayOnRePlay());
 		score = 0;
 		txtScore.text = score.ToString();
-		StartCoroutine(ChanGevalueSlide(200));
+		StartCoroutine(ChangeValueSlide(200));
 		GetComponent<Animator>().SetBool("newBest", false);
 		btnPlay.SetActive(false);
 	}
@@ -256,7 +256,7 @@ public class Uimanager : MonoBehaviour
 	/// The player is rebuilt at the same position before the managers reset. isPlay returns after 1
 	/// second so spawning resumes after cleanup.
 	/// </summary>
-	private IEnumerator DeayOnRePlay()
+	private IEnumerator DelayOnRePlay()
 	{
 		if (Controil.instance)
 		{
