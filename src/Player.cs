@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Player : MonoBehaviour
 {
-	public Player()
-	{
-	}
-
 	void Start () 
 	{
 	}

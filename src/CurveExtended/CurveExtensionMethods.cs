@@ -29,22 +29,22 @@ namespace CurveExtended
             Keyframe key = curve[index];
 
             // The first key has no left neighbour, so its in-tangent is left as it is.
-            if (KeyframeUtil.GetKeyTangentMode(key, 0) == TangentMode.Linear && index >= 1)
+            if (KeyframeUtil.GetKeyTangentMode(key, (int)TangentDirection.Left) == TangentMode.Linear && index >= 1)
             {
                 key.inTangent = CalculateLinearTangent(curve, index, index - 1);
                 // Keyframe is a struct, so changes reach the curve only through MoveKey.
                 curve.MoveKey(index, key);
             }
 
-            if (KeyframeUtil.GetKeyTangentMode(key, 1) == TangentMode.Linear && index + 1 < curve.length)
+            if (KeyframeUtil.GetKeyTangentMode(key, (int)TangentDirection.Right) == TangentMode.Linear && index + 1 < curve.length)
             {
                 key.outTangent = CalculateLinearTangent(curve, index, index + 1);
                 curve.MoveKey(index, key);
             }
 
             // Smoothing applies to both sides of the key once either side is Smooth.
-            if (KeyframeUtil.GetKeyTangentMode(key, 0) == TangentMode.Smooth
-               || KeyframeUtil.GetKeyTangentMode(key, 1) == TangentMode.Smooth)
+            if (KeyframeUtil.GetKeyTangentMode(key, (int)TangentDirection.Left) == TangentMode.Smooth
+               || KeyframeUtil.GetKeyTangentMode(key, (int)TangentDirection.Right) == TangentMode.Smooth)
                 curve.SmoothTangents(index, 0);
         }
         
