@@ -133,13 +133,13 @@ public class EnamyShoot : MonoBehaviour
 			haveitem = false;
 			this.GetComponent<Animator>().enabled = false;
 		}
-		StartCoroutine(StartC());
+		StartCoroutine(WaitForPlay());
 	}
 
 	/// <summary>
 	/// Polls every 3 seconds until play starts, then fetches the first arrow.
 	/// </summary>
-	private IEnumerator StartC()
+	private IEnumerator WaitForPlay()
 	{
 		while (true)
 		{
@@ -256,7 +256,7 @@ public class EnamyShoot : MonoBehaviour
 			{
 				if (AllBody[k] && AllBody[k].GetComponent<Collider2D>())
 				{
-					StartCoroutine(DelayDestroid(AllBody[k], UnityEngine.Random.Range(0f, 1f)));
+					StartCoroutine(DelayDestroy(AllBody[k], UnityEngine.Random.Range(0f, 1f)));
 				}
 			}
 			Invoke("OndesTroid", 5f);
@@ -273,7 +273,7 @@ public class EnamyShoot : MonoBehaviour
 		groud.transform.Rotate(0f, 0f, UnityEngine.Random.Range(-10, 10));
 	}
 
-	private IEnumerator DelayDestroid(GameObject part, float time)
+	private IEnumerator DelayDestroy(GameObject part, float time)
 	{
 		yield return new WaitForSeconds(time);
 		part.GetComponent<Collider2D>().isTrigger = true;

@@ -28,11 +28,11 @@ public class ManagerEnamy : MonoBehaviour
 	private void Start()
 	{
 		instance = this;
-		GetArChyPositon();
+		GetSpawnPoints();
 		Invoke("MakeEnamy", 3f);
 	}
 
-	private void GetArChyPositon()
+	private void GetSpawnPoints()
 	{
 		foreach (Transform item in transform)
 		{
@@ -80,6 +80,6 @@ public class ManagerEnamy : MonoBehaviour
 		tranformEnamy.Clear();
 		enamyOnSceen.Clear();
 		spawnCount = 0;
-		GetArChyPositon();
+		GetSpawnPoints();
 	}
 }

@@ -95,14 +95,14 @@ public class Manageritem : MonoBehaviour {
         if (Controil.instance.checkdie<200 && Controil.instance.checkdie>0)
         {
             IsFirstAddHP = false;
-            StartCoroutine(RefshTimeAddHp());
+            StartCoroutine(RefreshTimeAddHp());
         }
     }
     /// <summary>
     /// Every 10 s, while play is on, this re-shows Hp at its spawn point. The loop never ends on
     /// its own.
     /// </summary>
-    IEnumerator RefshTimeAddHp()
+    IEnumerator RefreshTimeAddHp()
     {
         while (true)
         {

@@ -32,7 +32,7 @@ public class Uimanager : MonoBehaviour
 
 	public Transform positionplayer;
 
-	private float sc = 0.1f;
+	private float scaleStep = 0.1f;
 
 	public GameObject setSound;
 
@@ -212,11 +212,11 @@ public class Uimanager : MonoBehaviour
 			yield return new WaitForSeconds(0.002f);
 			if (i < 7)
 			{
-				txtScore.transform.localScale += new Vector3(sc, sc, sc);
+				txtScore.transform.localScale += new Vector3(scaleStep, scaleStep, scaleStep);
 			}
 			else
 			{
-				txtScore.transform.localScale += new Vector3(-sc, -sc, -sc);
+				txtScore.transform.localScale += new Vector3(-scaleStep, -scaleStep, -scaleStep);
 			}
 			i++;
 		}
