@@ -13,8 +13,8 @@ public class CurveToolsTests
     public void GetNewKeepsBothModesAndTheBrokenBitAndSteppedIsInfinite()
     {
         Keyframe key = KeyframeUtil.GetNew(1, 2, TangentMode.Smooth, TangentMode.Stepped);
-        Assert.Equal(TangentMode.Smooth, KeyframeUtil.GetKeyTangentMode(key, 0));
-        Assert.Equal(TangentMode.Stepped, KeyframeUtil.GetKeyTangentMode(key, 1));
+        Assert.Equal(TangentMode.Smooth, KeyframeUtil.GetKeyTangentMode(key, (int)TangentDirection.Left));
+        Assert.Equal(TangentMode.Stepped, KeyframeUtil.GetKeyTangentMode(key, (int)TangentDirection.Right));
         Assert.True(KeyframeUtil.isKeyBroken(key));
         Assert.Equal(0, key.inTangent);
         Assert.Equal(float.PositiveInfinity, key.outTangent);
