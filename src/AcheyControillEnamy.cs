@@ -42,22 +42,22 @@ public class AcheyControillEnamy : MonoBehaviour {
             transform.GetChild(0).gameObject.SetActive(true);
             //gan tho the vao body va kho toa do
             parent.transform.SetParent(coll.transform);
-            Controil contro = coll.transform.root.gameObject.GetComponent<Controil>();
-            if (contro)
+            Controil player = coll.transform.root.gameObject.GetComponent<Controil>();
+            if (player)
             {
                 // Head hits cost 100 instead of 50; the health bar receives the same negative
                 // amount.
                 if (coll.gameObject.name == "Head")
                 {
-                    if (contro)
+                    if (player)
                     {
-                        contro.checkdie -= hitVal * 2;
+                        player.checkdie -= hitVal * 2;
                         Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(-hitVal * 2));
                     }
                 }
                 else
                 {
-                    contro.checkdie -= hitVal;
+                    player.checkdie -= hitVal;
                     Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(-hitVal ));
                 }
 
@@ -65,7 +65,7 @@ public class AcheyControillEnamy : MonoBehaviour {
                 // guard to run only once.
                 if (coll.transform.root.gameObject.GetComponent<Controil>().checkdie <= 0)
                 {
-                    contro.OnDie();
+                    player.OnDie();
                     // Velocity is read here, before it is zeroed a few lines down; the coroutine
                     // gets a copy of that value.
                     StartCoroutine(GetAchy(coll.gameObject, parent.GetComponent<Rigidbody2D>().velocity));

@@ -36,27 +36,27 @@ public class AchyCollision : MonoBehaviour {
             parent.GetComponent<Rigidbody2D>().gravityScale = 0;
             //gan tho the vao body va kho toa do
             parent.transform.SetParent(coll.transform);
-            EnamyShoot enamyci = coll.transform.root.gameObject.GetComponent<EnamyShoot>();
+            EnamyShoot enemy = coll.transform.root.gameObject.GetComponent<EnamyShoot>();
             // An enemy that is already dead takes no damage; the arrow still lodges in the body.
-            if (enamyci && !enamyci.isdie)
+            if (enemy && !enemy.isdie)
             {
                 SoundManager.Instance.GetSoundHit();
                 // A head ("H") hit costs double, 100; any other part 50.
                 if (coll.gameObject.name == "H")
                 {
-                    enamyci.checkdie-=hitVal*2;
+                    enemy.checkdie-=hitVal*2;
                 }
                 else
                 {
-                    enamyci.checkdie -= hitVal;
+                    enemy.checkdie -= hitVal;
                 }
-                if (coll.transform.root && enamyci && enamyci.checkdie <= 0)
+                if (coll.transform.root && enemy && enemy.checkdie <= 0)
                 {
-                    enamyci.OnDie();
+                    enemy.OnDie();
                     // Only a killing head shot also calls OndesTroid.
                     if (coll.gameObject.name == "H")
                     {
-                        enamyci.OndesTroid();
+                        enemy.OndesTroid();
                     }
                 }
             }
